@@ -264,9 +264,10 @@ namespace MeCabWrapper
                         "user.csv"  //単語追加ファイル
                     };
                     Int32 szOption = argOption.Length;
-                    argOption[0] = libPath;
-                    argOption[2] = userdicPath;
-                    argOption[7] = csvPath;
+                    // Native code does not map Windows separators; on Windows this changes nothing.
+                    argOption[0] = libPath.Replace('\\', System.IO.Path.DirectorySeparatorChar);
+                    argOption[2] = userdicPath.Replace('\\', System.IO.Path.DirectorySeparatorChar);
+                    argOption[7] = csvPath.Replace('\\', System.IO.Path.DirectorySeparatorChar);
                     // The bitness check selects the import whose DLL matches the process.
                     if ( Environment.Is64BitProcess ) {
                         NativeMethods.mecab_dict_index64(szOption, argOption);

@@ -81,10 +81,10 @@ namespace NetworkAuth
                     return m_error;
                 }
                 using ( Cnt cnt = new Cnt()) {
-                    // Only the counter's error is kept. Its status code and other fields are not
-                    // read.
+                    // The counter's error and access count are kept. Its status code is not read.
                     httpStatusCode = cnt.http_get(m_version);
                     m_error = cnt.m_error;
+                    m_cnt = cnt.m_cnt;
                     return m_error;
                 }
             } else {

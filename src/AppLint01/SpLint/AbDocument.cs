@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
-using dpsbase;
 using Microsoft.Office.Interop.Word;
 using NMeCab;
 using NMeCab.Specialized;
@@ -22,7 +21,7 @@ namespace AppLint01.SpLint
     {
         private bool disposedValue;
         Word.Document wDocument;
-        List<SpParagraph> sp明細書 = new List<SpParagraph>();
+        protected List<SpParagraph> sp明細書 = new List<SpParagraph>();
         List<SpParagraph> sp要約書 = new List<SpParagraph>();
         List<SpParagraph> sp請求の範囲 = new List<SpParagraph>();
         SpClaimList sp請求の範囲2;
@@ -278,7 +277,7 @@ namespace AppLint01.SpLint
                 }
             }
         }
-        public bool DoMorphologicalAnalysis(string 機能名)
+        public virtual bool DoMorphologicalAnalysis(string 機能名)
         {
             bool statusOk = true;
             ProgressForm prog = new ProgressForm(機能名 + "：形態素解析"

@@ -284,6 +284,9 @@ namespace AppLint01.SpLint
 
             foreach (Paragraph pParagraph in m_rangeAll.Paragraphs)
             {
+                // Indents are reset even in paragraphs whose font and spacing were skipped. This
+                // comes first because 行設定 zeroes the first-line indent it reads.
+                インデント設定(pParagraph);
                 if (pParagraph.Range.OMaths.Count == 0 && pParagraph.Range.Tables.Count == 0 && pParagraph.Range.InlineShapes.Count == 0)
                 {
                     try
@@ -298,8 +301,6 @@ namespace AppLint01.SpLint
                     {
                     }
                 }
-                // Indents are reset even in paragraphs whose font and spacing were skipped.
-                インデント設定(pParagraph);
                 i++;
 
                 if (worker.CancellationPending) // abort button has been pressed

@@ -22,9 +22,9 @@ namespace AppLint01.SpLint
             get;
             set;
         }
-        List<SpParagraph> sp明細書 = new List<SpParagraph>();
+        protected List<SpParagraph> sp明細書 = new List<SpParagraph>();
         List<SpParagraph> sp要約書 = new List<SpParagraph>();
-        List<SpParagraph> sp請求の範囲 = new List<SpParagraph>();
+        protected List<SpParagraph> sp請求の範囲 = new List<SpParagraph>();
         List<SlSentence> sl明細書文章 = new List<SlSentence>();
         List<SlSentence> sl要約書文章 = new List<SlSentence>();
         List<SlSentence> sl請求の範囲文章 = new List<SlSentence>();

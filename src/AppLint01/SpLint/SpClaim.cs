@@ -379,6 +379,10 @@ namespace AppLint01.SpLint
                 //プリアンブルの発明の名称は１回に限り1つだけ記載がある。
                 if (node.Value.品詞Lint判定("要素", "発明の名称", null))
                 {
+                    //発明の名称が引用している請求項
+                    foreach (int i in node.Value.m_CitationList)
+                        if (!this.m_titleCitationList.Contains(i))
+                            this.m_titleCitationList.Add(i);
                     if (this.m_発明の名称.Length == 0)
                     {
                         this.m_発明の名称 = node.Value.全角表層形;

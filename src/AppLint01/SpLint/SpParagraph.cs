@@ -2286,7 +2286,7 @@ namespace AppLint01.SpLint
             {
                 if (node.Value.品詞Lint判定(""))                               // 品詞Lintの「要素の単独」や「符号」をクリアする
                 {
-                    if (node.Next.Value.isPartOfSpeech("名詞", "接尾", "特殊") || node.Next.Value.isPartOfSpeech("名詞", "接尾", "副詞可能"))
+                    if (node.Next != null && (node.Next.Value.isPartOfSpeech("名詞", "接尾", "特殊") || node.Next.Value.isPartOfSpeech("名詞", "接尾", "副詞可能")))
                     {
                         node.Next.Value.品詞Lint設定("", null, null);
                     }
