@@ -26,7 +26,10 @@ namespace AppLint01.SpLint
                 m_termList.Clear();
                 m_Formula = "";
             }
-            score = 判定スコア();
+            else
+            {
+                node反映();
+            }
         }
 
         /// <summary>
