@@ -171,7 +171,7 @@ namespace MeCabWrapper
         }
 
         /// <summary>
-        /// Does nothing for a path already cleared by the fallback or by a failed build.
+        /// Does nothing for a path already cleared by the fallback.
         /// </summary>
         public void deleteDictionary()
         {
@@ -236,8 +236,8 @@ namespace MeCabWrapper
 
         /// <summary>
         /// Builds user.dic by calling mecab_dict_index in-process. Returns "user.dic" only if the
-        /// file exists afterwards; otherwise it clears userdicPath, which disables later builds and
-        /// deletes.
+        /// file exists afterwards, otherwise "". The paths are kept, so a later build after adding
+        /// entries writes user.dic again.
         /// </summary>
         public string generateDictionary()
         {
@@ -249,42 +249,41 @@ namespace MeCabWrapper
                     // the current directory. That directory is process-wide, so other threads see
                     // the change until it is restored.
                     System.IO.Directory.SetCurrentDirectory(myPath);
-
-                    // argv layout with the program name at 0. The placeholders at indexes 0, 2 and
-                    // 7 are overwritten below, so those numbers must stay in step with this list.
-                    string[] argOption = new string[]
-                    {
-                        "",
-                        "-u",
-                        "user.dic", //ユーザー辞書
-                        "-f",
-                        "shift-jis",
-                        "-t",
-                        "utf8",
-                        "user.csv"  //単語追加ファイル
-                    };
-                    Int32 szOption = argOption.Length;
-                    // Native code does not map Windows separators; on Windows this changes nothing.
-                    argOption[0] = libPath.Replace('\\', System.IO.Path.DirectorySeparatorChar);
-                    argOption[2] = userdicPath.Replace('\\', System.IO.Path.DirectorySeparatorChar);
-                    argOption[7] = csvPath.Replace('\\', System.IO.Path.DirectorySeparatorChar);
-                    // The bitness check selects the import whose DLL matches the process.
-                    if ( Environment.Is64BitProcess ) {
-                        NativeMethods.mecab_dict_index64(szOption, argOption);
-                    } else {
-                        NativeMethods.mecab_dict_index(szOption, argOption);
+                    try {
+                        // argv layout with the program name at 0. The placeholders at indexes 0, 2 and
+                        // 7 are overwritten below, so those numbers must stay in step with this list.
+                        string[] argOption = new string[]
+                        {
+                            "",
+                            "-u",
+                            "user.dic", //ユーザー辞書
+                            "-f",
+                            "shift-jis",
+                            "-t",
+                            "utf8",
+                            "user.csv"  //単語追加ファイル
+                        };
+                        Int32 szOption = argOption.Length;
+                        // Native code does not map Windows separators; on Windows this changes nothing.
+                        argOption[0] = libPath.Replace('\\', System.IO.Path.DirectorySeparatorChar);
+                        argOption[2] = userdicPath.Replace('\\', System.IO.Path.DirectorySeparatorChar);
+                        argOption[7] = csvPath.Replace('\\', System.IO.Path.DirectorySeparatorChar);
+                        // The bitness check selects the import whose DLL matches the process.
+                        if ( Environment.Is64BitProcess ) {
+                            NativeMethods.mecab_dict_index64(szOption, argOption);
+                        } else {
+                            NativeMethods.mecab_dict_index(szOption, argOption);
+                        }
+                    } finally {
+                        System.IO.Directory.SetCurrentDirectory(oldDirectory);
                     }
-
-                    System.IO.Directory.SetCurrentDirectory(oldDirectory);
 
                     if (System.IO.File.Exists(userdicPath)) {
                         return "user.dic";
                     } else {
-                        userdicPath = "";
                         return "";
                     }
                 } else {
-                    userdicPath = "";
                     return "";
                 }
             } else {
@@ -304,39 +303,38 @@ namespace MeCabWrapper
 
                     string oldDirectory = System.IO.Directory.GetCurrentDirectory();
                     System.IO.Directory.SetCurrentDirectory(myPath);
+                    try {
+                        string[] argOption = new string[]
+                        {
+                            "",
+                            "-u",
+                            "user.dic", //ユーザー辞書
+                            "-f",
+                            "shift-jis",
+                            "-t",
+                            "utf8",
+                            "user.csv"  //単語追加ファイル
+                        };
+                        Int32 szOption = argOption.Length;
+                        argOption[0] = libPath;
+                        argOption[2] = userdicPath;
+                        argOption[7] = csvPath;
 
-                    string[] argOption = new string[]
-                    {
-                        "",
-                        "-u",
-                        "user.dic", //ユーザー辞書
-                        "-f",
-                        "shift-jis",
-                        "-t",
-                        "utf8",
-                        "user.csv"  //単語追加ファイル
-                    };
-                    Int32 szOption = argOption.Length;
-                    argOption[0] = libPath;
-                    argOption[2] = userdicPath;
-                    argOption[7] = csvPath;
-
-                    using ( UnManagedDll unmanaged = new UnManagedDll(libPath) ) {
-                        d_mecab_dict_index func = unmanaged.GetProcDelegate<d_mecab_dict_index>("mecab_dict_index");
-                        func(szOption, argOption);
-                        unmanaged.Dispose();
+                        using ( UnManagedDll unmanaged = new UnManagedDll(libPath) ) {
+                            d_mecab_dict_index func = unmanaged.GetProcDelegate<d_mecab_dict_index>("mecab_dict_index");
+                            func(szOption, argOption);
+                            unmanaged.Dispose();
+                        }
+                    } finally {
+                        System.IO.Directory.SetCurrentDirectory(oldDirectory);
                     }
-
-                    System.IO.Directory.SetCurrentDirectory(oldDirectory);
 
                     if (System.IO.File.Exists(userdicPath)) {
                         return "user.dic";
                     } else {
-                        userdicPath = "";
                         return "";
                     }
                 } else {
-                    userdicPath = "";
                     return "";
                 }
             } else {
@@ -355,35 +353,40 @@ namespace MeCabWrapper
 
                     string oldDirectory = System.IO.Directory.GetCurrentDirectory();
                     System.IO.Directory.SetCurrentDirectory(myPath);
+                    int ret;
+                    try {
+                        // Both paths are quoted because the user data folder may contain spaces. The
+                        // options mirror the in-process argv.
+                        ProcessStartInfo psInfo = new ProcessStartInfo(
+                            exePath,
+                            "-u \"" + userdicPath + "\" -f shift-jis -t utf8 \"" + csvPath + "\"");
+                        psInfo.CreateNoWindow = true;
+                        psInfo.UseShellExecute = false;
+                        psInfo.WorkingDirectory = myPath;
+                        psInfo.RedirectStandardOutput = true;
+                        psInfo.RedirectStandardError = true;
 
-                    // Both paths are quoted because the user data folder may contain spaces. The
-                    // options mirror the in-process argv.
-                    ProcessStartInfo psInfo = new ProcessStartInfo(
-                        exePath,
-                        "-u \"" + userdicPath + "\" -f shift-jis -t utf8 \"" + csvPath + "\"");
-                    psInfo.CreateNoWindow = true;
-                    psInfo.UseShellExecute = false;
-                    psInfo.WorkingDirectory = myPath;
-                    psInfo.RedirectStandardOutput = true;
-                    psInfo.RedirectStandardError = true;
+                        // 起動
+                        Process p = Process.Start(psInfo);
+                        // The error output is read at the same time, so neither pipe can fill up and
+                        // stop the indexer while the other is being read.
+                        System.Threading.Tasks.Task<string> errorTask = p.StandardError.ReadToEndAsync();
+                        string strResult = p.StandardOutput.ReadToEnd();
+                        string strError = errorTask.Result;
+                        p.WaitForExit();
+                        ret = p.ExitCode;
+                        p.Close();
+                    } finally {
+                        System.IO.Directory.SetCurrentDirectory(oldDirectory);
+                    }
 
-                    // 起動
-                    Process p = Process.Start(psInfo);
-                    string strResult = p.StandardOutput.ReadToEnd();
-                    string strError = p.StandardError.ReadToEnd();
-                    int ret = p.ExitCode;
-                    p.Close();
-
-                    System.IO.Directory.SetCurrentDirectory(oldDirectory);
-
-                    if (System.IO.File.Exists(userdicPath)) {
+                    // A failed build can leave an earlier user.dic behind, so the exit code counts too.
+                    if (ret == 0 && System.IO.File.Exists(userdicPath)) {
                         return "user.dic";
                     } else {
-                        userdicPath = "";
                         return "";
                     }
                 } else {
-                    userdicPath = "";
                     return "";
                 }
             } else {

@@ -1,4 +1,7 @@
+using System.Collections.Generic;
 using AppLint01.SpLint;
+using MeCabWrapper;
+using NMeCab.Specialized;
 using Xunit;
 using Word = Microsoft.Office.Interop.Word;
 
@@ -34,6 +37,23 @@ namespace AppLint01.Tests
             Assert.Equal(new[] { "接続装置::前記されていない", "接続装置::前記されていない", "再接続装置::前記されていない" },
                          TestDocuments.Comments(doc));
             Assert.Equal((Word.WdColor)0xffdfff, TestDocuments.ShadingOf(doc, "再接続装置"));
+        }
+
+        [Fact]
+        public void CitationOfOtherNounSetsNoMessage()
+        {
+            using (GenUserDic genUserDic = new GenUserDic())
+            using (MeCabIpaDicTagger mecab = MeCabIpaDicTagger.Create(genUserDic.applintPath, null))
+            {
+                var chunks = new LinkedList<SpChunk>();
+                LinkedListNode<SpChunk> node = chunks.AddFirst(new SpChunk(mecab.Parse("本体")[0], ""));
+                using (var citation = new Citation(ref node))
+                {
+                    citation.エラーメッセージ設定();
+                    Assert.Null(citation.node請求項);
+                    Assert.Equal("", citation.m_エラーメッセージ);
+                }
+            }
         }
 
         [Fact]

@@ -78,6 +78,20 @@ namespace AppLint01.Tests
         }
 
         [Fact]
+        public void DirectPageSetupTurnsIndentIntoSpaces()
+        {
+            Word.Document doc = OpenMarked();
+            using (var fmtDocument = new FmtDocument(doc))
+            {
+                Assert.True(fmtDocument.DoPageSetupDirect());
+            }
+
+            Assert.Equal("　　段落の字下げ\r", doc.Paragraphs[3].Range.Text);
+            Assert.Equal(0, doc.Paragraphs[3].FirstLineIndent);
+            Assert.Equal(14.8f, doc.Paragraphs[3].Range.ParagraphFormat.LineSpacing);
+        }
+
+        [Fact]
         public void EraseRemovesMarksAndCommentsOnly()
         {
             Word.Document doc = OpenMarked();

@@ -1,4 +1,5 @@
 using System.Linq;
+using AppLint01.SpLint;
 using MeCabWrapper;
 using NMeCab.Specialized;
 using Xunit;
@@ -28,6 +29,8 @@ namespace AppLint01.Tests
             using (GenUserDic genUserDic = new GenUserDic())
             {
                 genUserDic.deleteDictionary();
+                // 要素名がなければ辞書はできないが、次に要素名を足せばできる
+                Assert.Equal("", genUserDic.generateDictionary());
                 genUserDic.addNounElement("接続腕", "");
                 Assert.Equal("user.dic", genUserDic.generateDictionary());
                 using (MeCabIpaDicTagger mecab = MeCabIpaDicTagger.Create(genUserDic.applintPath, new[] { "user.dic" }))
@@ -36,6 +39,21 @@ namespace AppLint01.Tests
                     Assert.Equal("接続腕", node.Surface);
                     Assert.Equal("要素", node.Feature.Split(',')[3]);
                 }
+            }
+        }
+
+        /// <summary>
+        /// 品詞の引数が空文字ならその部分は判定しない
+        /// </summary>
+        [Fact]
+        public void 空の品詞は判定しない()
+        {
+            using (GenUserDic genUserDic = new GenUserDic())
+            using (MeCabIpaDicTagger mecab = MeCabIpaDicTagger.Create(genUserDic.applintPath, null))
+            {
+                var chunk = new SpChunk(mecab.Parse("本体")[0], "");
+                Assert.True(chunk.isPartOfSpeech("", "一般"));
+                Assert.False(chunk.isPartOfSpeech("", "数"));
             }
         }
     }

@@ -28,6 +28,7 @@ namespace AppLint01.SpLint
         public Citation(ref LinkedListNode<SpChunk> node)
         {
             node請求項 = null;
+            m_エラーメッセージ = "";
             m_CitationList.Clear();
             m_and = false;
             m_either = false;

@@ -115,9 +115,9 @@ namespace AppLint01.SpLint
             {
                 return;
             }
-            foreach(Endnote pErendnote in wDocument.Endnotes)
+            for (int n = wDocument.Endnotes.Count; n >= 1; n--)
             {
-                pErendnote.Delete();
+                wDocument.Endnotes[n].Delete();
             }
         }
         public void 脚注削除()
@@ -126,9 +126,9 @@ namespace AppLint01.SpLint
             {
                 return;
             }
-            foreach (Footnote pFootnote in wDocument.Footnotes)
+            for (int n = wDocument.Footnotes.Count; n >= 1; n--)
             {
-                pFootnote.Delete();
+                wDocument.Footnotes[n].Delete();
             }
         }
         public void 目次削除()
@@ -137,9 +137,9 @@ namespace AppLint01.SpLint
             {
                 return;
             }
-            foreach (TableOfContents pTOC in wDocument.TablesOfContents)
+            for (int n = wDocument.TablesOfContents.Count; n >= 1; n--)
             {
-                pTOC.Delete();
+                wDocument.TablesOfContents[n].Delete();
             }
         }
 
@@ -161,12 +161,13 @@ namespace AppLint01.SpLint
             }
 
             // Hyperlinks are removed from every story (headers, footnotes, text boxes), not only
-            // from the main text.
+            // from the main text. Each collection shrinks as items are deleted, so the removal steps
+            // go from the last item back to the first.
             foreach (Range sr in wDocument.StoryRanges)
             {
-                foreach (Hyperlink hl in sr.Hyperlinks)
+                for (int n = sr.Hyperlinks.Count; n >= 1; n--)
                 {
-                    hl.Delete();
+                    sr.Hyperlinks[n].Delete();
                 }
             }
         }
@@ -177,9 +178,9 @@ namespace AppLint01.SpLint
             {
                 return;
             }
-            foreach (Field fld in wDocument.Fields)
+            for (int n = wDocument.Fields.Count; n >= 1; n--)
             {
-                fld.Delete();
+                wDocument.Fields[n].Delete();
             }
         }
         public void コントロール削除()
@@ -189,9 +190,9 @@ namespace AppLint01.SpLint
                 return;
             }
             // Passing false to Delete removes the control but keeps the text it contained.
-            foreach (ContentControl cc in wDocument.ContentControls)
+            for (int n = wDocument.ContentControls.Count; n >= 1; n--)
             {
-                cc.Delete(false);
+                wDocument.ContentControls[n].Delete(false);
             }
         }
         /// <summary>
@@ -208,11 +209,12 @@ namespace AppLint01.SpLint
                 if (m_rangeAll.OMaths.Count == 0 && m_rangeAll.Tables.Count == 0 && m_rangeAll.InlineShapes.Count == 0)
                 {
                     フォント設定(m_rangeAll.Font);
-                    行設定(m_rangeAll.ParagraphFormat);
+                    // Indents come first because 行設定 zeroes the first-line indent it reads.
                     foreach (Paragraph pParagraph in m_rangeAll.Paragraphs)
                     {
                         インデント設定(pParagraph);
                     }
+                    行設定(m_rangeAll.ParagraphFormat);
                     return true;
                 }
                 else
@@ -278,50 +280,58 @@ namespace AppLint01.SpLint
                 return;
             }
             // Screen updating is turned off for speed and must be turned back on at every exit,
-            // including the cancel path.
+            // including the cancel path and a failure.
             wDocument.Application.ScreenUpdating = false;
-            ページ設定();
-
-            foreach (Paragraph pParagraph in m_rangeAll.Paragraphs)
+            try
             {
-                // Indents are reset even in paragraphs whose font and spacing were skipped. This
-                // comes first because 行設定 zeroes the first-line indent it reads.
-                インデント設定(pParagraph);
-                if (pParagraph.Range.OMaths.Count == 0 && pParagraph.Range.Tables.Count == 0 && pParagraph.Range.InlineShapes.Count == 0)
-                {
-                    try
-                    {
-                        // The paragraph's characters are taken from first to last, so the range
-                        // covers the whole paragraph including its final mark.
-                        Range wr = wDocument.Range(pParagraph.Range.Characters[1].Start, pParagraph.Range.Characters[pParagraph.Range.Characters.Count].End);
-                        フォント設定(wr.Font);
-                        行設定(wr.ParagraphFormat);
-                    }
-                    catch (Exception)
-                    {
-                    }
-                }
-                i++;
+                ページ設定();
 
-                if (worker.CancellationPending) // abort button has been pressed
+                foreach (Paragraph pParagraph in m_rangeAll.Paragraphs)
                 {
-                    e.Cancel = true;
-                    wDocument.Application.ScreenUpdating = true;
-                    return;
+                    // Indents are reset even in paragraphs whose font and spacing were skipped. This
+                    // comes first because 行設定 zeroes the first-line indent it reads.
+                    インデント設定(pParagraph);
+                    if (pParagraph.Range.OMaths.Count == 0 && pParagraph.Range.Tables.Count == 0 && pParagraph.Range.InlineShapes.Count == 0)
+                    {
+                        try
+                        {
+                            // The paragraph's characters are taken from first to last, so the range
+                            // covers the whole paragraph including its final mark.
+                            Range wr = wDocument.Range(pParagraph.Range.Characters[1].Start, pParagraph.Range.Characters[pParagraph.Range.Characters.Count].End);
+                            フォント設定(wr.Font);
+                            行設定(wr.ParagraphFormat);
+                        }
+                        catch (Exception)
+                        {
+                        }
+                    }
+                    i++;
+
+                    if (worker.CancellationPending) // abort button has been pressed
+                    {
+                        e.Cancel = true;
+                        wDocument.Application.ScreenUpdating = true;
+                        return;
+                    }
+                    dObj = System.DateTime.Now;
+                    long wkTime = dObj.Ticks;
+                    // Progress is reported about every 0.6 s, since 6,000,000 ticks at 100 ns each is
+                    // 0.6 s, to limit cross-thread traffic.
+                    if (wkTime - tTime > 60000000 / 10)
+                    {
+                        Thread.Sleep(16);
+                        // The percentage divides by the document's paragraph count, which can differ
+                        // from the count in m_rangeAll.
+                        int parcent = (i * 100) / wDocument.Paragraphs.Count;
+                        worker.ReportProgress(parcent, i.ToString());
+                        tTime = wkTime;
+                    }
                 }
-                dObj = System.DateTime.Now;
-                long wkTime = dObj.Ticks;
-                // Progress is reported about every 0.6 s, since 6,000,000 ticks at 100 ns each is
-                // 0.6 s, to limit cross-thread traffic.
-                if (wkTime - tTime > 60000000 / 10)
-                {
-                    Thread.Sleep(16);
-                    // The percentage divides by the document's paragraph count, which can differ
-                    // from the count in m_rangeAll.
-                    int parcent = (i * 100) / wDocument.Paragraphs.Count;
-                    worker.ReportProgress(parcent, i.ToString());
-                    tTime = wkTime;
-                }
+            }
+            catch
+            {
+                wDocument.Application.ScreenUpdating = true;
+                throw;
             }
             wDocument.Application.ScreenUpdating = true;
             e.Result = 0;

@@ -500,9 +500,8 @@ namespace AppLint01.SpLint
 
         public string 符号パターン()
         {
-            // The first kind letter (A, N, D, H or X). This throws when the code is empty, which
-            // happens for an empty sign.
-            return m_Code2.Substring(0, 1);
+            // The first kind letter (A, N, D, H or X), or "" for an empty sign.
+            return m_Code2.Length > 0 ? m_Code2.Substring(0, 1) : "";
         }
 
 

@@ -53,13 +53,14 @@ namespace AppLint01.SpLint
                 return;
             }
             m_ChunkList.Add(achunk);
-            // If the joined text fails to split, the text is reset to "". The next add then starts
-            // again from that chunk's text alone.
+            // If the joined text fails to split, the text and its chunks are reset. The next add
+            // then starts again from that chunk alone.
             m_ChemFormula += achunk.全角表層形;
             if (元素分解(m_ChemFormula, m_elementList) == false)
             {
                 m_elementList.Clear();
                 m_ChemFormula = "";
+                m_ChunkList.Clear();
             }
             else
             {
@@ -279,7 +280,7 @@ namespace AppLint01.SpLint
                                 switch (an)
                                 {
                                     case "": score += 5000; break;
-                                    case "０": case "１": score = 0; break;
+                                    case "０": case "１": score = 0; return score;
                                     case "２": case "３": case "４": case "５": case "６": score += 6000; break;
                                     default: score += 5000; break;
                                 }
@@ -288,7 +289,7 @@ namespace AppLint01.SpLint
                                 switch (an)
                                 {
                                     case "": score += 5000; break;
-                                    case "０": case "１": score = 0; break;
+                                    case "０": case "１": score = 0; return score;
                                     case "２": score += 6000; break;
                                     default: score += 5000; break;
                                 }

@@ -726,7 +726,7 @@ namespace AppLint01.SpLint
         public bool isPartOfSpeech(string sz品詞, string sz品詞細分類1 = null, string sz品詞細分類2 = null, string sz品詞細分類3 = null
             , string sz正規表現 = null)
         {
-            if (sz品詞 != null)
+            if (sz品詞 != null && sz品詞.Length > 0)
             {
                 if (this.品詞 != sz品詞)
                 {

@@ -524,7 +524,7 @@ namespace AppLint01.SpLint
                     iState = sc.先行詞状態探索(sc.深層チャンク.Last, 前記付き名詞);
                     if (iStateMin > (iState & 0x07))
                         iStateMin = iState & 0x07;
-                    if (iState == clFirst) //先行詞が１つもない時
+                    if ((iState & 0x07) == clFirst) //先行詞が１つもない時
                     {
                         if (sc.dic要素表.ContainsKey(前記付き名詞)
                             && sc.dic要素表[前記付き名詞].Length > 0)

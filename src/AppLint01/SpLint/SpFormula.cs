@@ -43,6 +43,7 @@ namespace AppLint01.SpLint
             {
                 m_termList.Clear();
                 m_Formula = "";
+                m_ChunkList.Clear();
             }
             else
             {

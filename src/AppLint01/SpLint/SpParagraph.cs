@@ -1431,7 +1431,7 @@ namespace AppLint01.SpLint
 
                 if (node.Value.isPartOfSpeech("接頭詞", "数接続", null, null, "第"))
                 {
-                    if (node.Next.Value.isPartOfSpeech("名詞", "数", null, null, null))
+                    if (node.Next != null && node.Next.Value.isPartOfSpeech("名詞", "数", null, null, null))
                     {
                         node.Value.番号句リスト.Add(node.Next.Value.全角表層形);          // 実際の値を保持する
                         次ノード追加(node);
@@ -1694,7 +1694,7 @@ namespace AppLint01.SpLint
                 {
                     if (node.Value.isPartOfSpeech("名詞", "接尾", "地域") ||
                         node.Value.isPartOfSpeech("名詞", "接尾", "形容動詞語幹") ||
-                        node.Value.isPartOfSpeech("名詞", "接尾", "助数詞") && (node.Value.typeOfStr | 1) != 0 ||
+                        node.Value.isPartOfSpeech("名詞", "接尾", "助数詞") && (node.Value.typeOfStr & 1) != 0 ||
                         node.Value.isPartOfSpeech("名詞", "接続詞的") ||
                         node.Value.isPartOfSpeech("名詞", "接尾", "一般", "^接尾辞") ||
                         node.Value.isPartOfSpeech("名詞", "副詞可能", "*", "^接尾辞") ||   

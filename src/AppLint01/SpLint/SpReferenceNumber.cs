@@ -79,7 +79,7 @@ namespace AppLint01.SpLint
             m_ReferenceNumber += achunk.全角表層形;
             if (achunk2 != null)
             {
-                m_ReferenceNumber += achunk2.表層形;
+                m_ReferenceNumber += achunk2.全角表層形;
             }
             // The previous evaluation is disposed before being replaced so each candidate holds
             // exactly one.
