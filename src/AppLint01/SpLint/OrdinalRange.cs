@@ -53,7 +53,7 @@ namespace AppLint01.SpLint
                         {
                             // The output follows the second endpoint's style, so 一〇 as the upper
                             // end gives digit-by-digit kanji.
-                            if (k1.m_style == 1)
+                            if (k1.m_style == Kansuji.ksClassic)
                             {
                                 序数リスト.Add(to漢数字(i));
                             }

@@ -197,10 +197,9 @@ namespace AppLint01.SpLint
                 {
                     if (spChunk.isPartOfSpeech("記号", null, null, null, "、"))
                     {
-                        // 291 and 259 are bit masks over typeOfStr that are defined elsewhere. A
-                        // comma is flagged when both neighbours match none of the 291 bits.
-                        if ((node.Previous.Value.typeOfStr & 291) == 0 &&
-                            (node.Next.Value.typeOfStr & 291) == 0)
+                        // A comma is flagged when neither neighbour holds kana, kanji or symbols.
+                        if ((node.Previous.Value.typeOfStr & (SpChunk.tosHiragana | SpChunk.tosSymbol | SpChunk.tosKatakana | SpChunk.tosKanji)) == 0 &&
+                            (node.Next.Value.typeOfStr & (SpChunk.tosHiragana | SpChunk.tosSymbol | SpChunk.tosKatakana | SpChunk.tosKanji)) == 0)
                         {
                             spChunk.エラーメッセージ += "句点の記載エラー";
                         }
@@ -210,13 +209,13 @@ namespace AppLint01.SpLint
                     //カンマ
                     if (spChunk.isPartOfSpeech("記号", null, null, null, "，"))
                     {
-                        if ((node.Previous.Value.typeOfStr & 259) != 0)
+                        if ((node.Previous.Value.typeOfStr & (SpChunk.tosHiragana | SpChunk.tosKatakana | SpChunk.tosKanji)) != 0)
                         {
                             spChunk.エラーメッセージ += "カンマの記載エラー";
                         }
                         else
                         {
-                            if ((node.Next.Value.typeOfStr & 259) != 0)
+                            if ((node.Next.Value.typeOfStr & (SpChunk.tosHiragana | SpChunk.tosKatakana | SpChunk.tosKanji)) != 0)
                             {
                                 spChunk.エラーメッセージ += "カンマの記載エラー";
                             }

@@ -19,9 +19,9 @@ namespace AppLint01.SpLint
             m_elementList.Clear();
             m_ChemFormula = achunk.全角表層形;
             typeOfStr = achunk.typeOfStr;
-            // A chunk with any bit of 283 in its type cannot start a formula. Its score is set to
+            // A chunk with kanji, kana, Greek or Cyrillic cannot start a formula. Its score is set to
             // -1, which is below any value node反映 can produce.
-            if (((typeOfStr & 283) != 0))
+            if ((typeOfStr & (SpChunk.tosKanji | SpChunk.tosKatakana | SpChunk.tosGreek | SpChunk.tosCyrillic | SpChunk.tosHiragana)) != 0)
             {
                 m_elementList.Clear();
                 m_ChemFormula = "";
@@ -39,14 +39,14 @@ namespace AppLint01.SpLint
         }
 
         /// <summary>
-        /// typeOfStr is combined with OR, so once a chunk carries a bit in 283, every later add
+        /// typeOfStr is combined with OR, so once a chunk carries one of those kinds, every later add
         /// returns here. That chunk is not appended. The formula text grows across chunks and is
         /// split again from scratch each time.
         /// </summary>
         public void add(SpChunk achunk)
         {
             typeOfStr |= achunk.typeOfStr;
-            if (((typeOfStr & 283) != 0))
+            if ((typeOfStr & (SpChunk.tosKanji | SpChunk.tosKatakana | SpChunk.tosGreek | SpChunk.tosCyrillic | SpChunk.tosHiragana)) != 0)
             {
                 m_elementList.Clear();
                 m_ChemFormula = "";
@@ -97,7 +97,7 @@ namespace AppLint01.SpLint
         /// </summary>
         public bool addEval(SpChunk achunk)
         {
-            if (((achunk.typeOfStr & 283) != 0))
+            if ((achunk.typeOfStr & (SpChunk.tosKanji | SpChunk.tosKatakana | SpChunk.tosGreek | SpChunk.tosCyrillic | SpChunk.tosHiragana)) != 0)
             {
                 m_elementList.Clear();
                 m_ChemFormula = "";

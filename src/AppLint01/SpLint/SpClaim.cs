@@ -472,18 +472,18 @@ namespace AppLint01.SpLint
                                 node.Value.先行詞状態 = iState;
                                 switch (iState & 0x07)
                                 {
-                                    case 0x01:
+                                    case clFirst:
                                         //先行詞が１つもないとき
                                         node.Value.先行詞状態 |= SpClaim.clError | clZenki;
                                         if (dic要素表.ContainsKey(前記付き名詞))
                                             node.Value.エラーメッセージ = "(" + dic要素表[前記付き名詞] + ")";
                                         node.Value.エラーメッセージ += ":前記されていない";
                                         break;
-                                    case 0x02:
+                                    case clSecond:
                                         //先行詞が１つ存在するとき
                                         node.Value.先行詞状態 |= SpClaim.clZenki;
                                         break;
-                                    case 0x04:
+                                    case clAfterSecond:
                                     default:
                                         //先行詞が複数存在するとき
                                         node.Value.先行詞状態 |= SpClaim.clZenki;
@@ -612,16 +612,16 @@ namespace AppLint01.SpLint
             {
                 case 0x00:
                     iState &= ~0x07;
-                    iState |= 0x01; //青色
+                    iState |= clFirst; //青色
                     break;
-                case 0x01:
+                case clFirst:
                     iState &= ~0x07;
-                    iState |= 0x02; //緑色
+                    iState |= clSecond; //緑色
                     break;
-                case 0x04:
+                case clAfterSecond:
                 default:
                     iState &= ~0x07;
-                    iState |= 0x04;
+                    iState |= clAfterSecond;
                     break;
             }
             return iState;

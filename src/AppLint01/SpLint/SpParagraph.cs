@@ -503,9 +503,9 @@ namespace AppLint01.SpLint
                         continue;
                     }
                 }
-                else if (node.Value.isPartOfSpeech("名詞") && node.Value.typeOfStr == 4)
+                else if (node.Value.isPartOfSpeech("名詞") && node.Value.typeOfStr == SpChunk.tosAlphabet)
                 {
-                    if (node.Next.Value.typeOfStr == 4 && node.Next.Value.padding.Length == 0)
+                    if (node.Next.Value.typeOfStr == SpChunk.tosAlphabet && node.Next.Value.padding.Length == 0)
                     {
                         次ノード追加(node);
                         node.Value.品詞設定("記号", "アルファベット", "ラテン");
@@ -627,7 +627,7 @@ namespace AppLint01.SpLint
                         break;
                     }
 
-                    if ((node数値.Value.typeOfStr & 32) != 0 || node数値.Value.全角表層形.Length >= 2)
+                    if ((node数値.Value.typeOfStr & SpChunk.tosSymbol) != 0 || node数値.Value.全角表層形.Length >= 2)
                     {
                         node = node数値.Previous;
                         for (; node != null; node = node.Previous)
@@ -967,7 +967,7 @@ namespace AppLint01.SpLint
                 {
                     if (sp符号.Count == 1)              // 符号（記号）と符号（数）が分離していない
                     {
-                        if (node先頭.Value.typeOfStr == 4 && node先頭.Value.stat == MeCabNodeStat.Nor)
+                        if (node先頭.Value.typeOfStr == SpChunk.tosAlphabet && node先頭.Value.stat == MeCabNodeStat.Nor)
                         {
                             if ((node先頭.Value.isPartOfSpeech("名詞", null, null, null, null) && node先頭.Value.全角表層形.Length >= 3) ||
                                 (node先頭.Value.isPartOfSpeech("名詞", "一般") && node先頭.Value.全角表層形.Length >= 2))
@@ -1617,7 +1617,7 @@ namespace AppLint01.SpLint
                         }
                     }
 
-                    if (node.Value.isPartOfSpeech("名詞", "接尾", "特殊") && node.Previous != null && node.Previous.Value.isPartOfSpeech("形容詞", "自立") && node.Previous.Value.typeOfStr == 1)
+                    if (node.Value.isPartOfSpeech("名詞", "接尾", "特殊") && node.Previous != null && node.Previous.Value.isPartOfSpeech("形容詞", "自立") && node.Previous.Value.typeOfStr == SpChunk.tosKanji)
                     {
                         前ノード追加(node);
                         node.Value.品詞設定("名詞", "一般");
@@ -1694,7 +1694,7 @@ namespace AppLint01.SpLint
                 {
                     if (node.Value.isPartOfSpeech("名詞", "接尾", "地域") ||
                         node.Value.isPartOfSpeech("名詞", "接尾", "形容動詞語幹") ||
-                        node.Value.isPartOfSpeech("名詞", "接尾", "助数詞") && (node.Value.typeOfStr & 1) != 0 ||
+                        node.Value.isPartOfSpeech("名詞", "接尾", "助数詞") && (node.Value.typeOfStr & SpChunk.tosKanji) != 0 ||
                         node.Value.isPartOfSpeech("名詞", "接続詞的") ||
                         node.Value.isPartOfSpeech("名詞", "接尾", "一般", "^接尾辞") ||
                         node.Value.isPartOfSpeech("名詞", "副詞可能", "*", "^接尾辞") ||   
@@ -1787,7 +1787,7 @@ namespace AppLint01.SpLint
                         continue;
                     }
 
-                    if (node.Previous.Value.isPartOfSpeech("形容詞") && node.Previous.Value.活用型 == "ガル接続" && node.Previous.Value.typeOfStr == 1)
+                    if (node.Previous.Value.isPartOfSpeech("形容詞") && node.Previous.Value.活用型 == "ガル接続" && node.Previous.Value.typeOfStr == SpChunk.tosKanji)
                     {
                         前ノード追加(node);
                         continue;
@@ -1883,7 +1883,7 @@ namespace AppLint01.SpLint
                 if((node.Value.isPartOfSpeech("名詞", "一般") || node.Value.isPartOfSpeech("名詞", "サ変接続") ||
                     node.Value.isPartOfSpeech("名詞", "固有名詞") || node.Value.isPartOfSpeech("名詞", "形容動詞語幹")))
                 {
-                    if (node.Previous != null && node.Previous.Value.isPartOfSpeech("名詞", "非自立", "副詞可能") && node.Previous.Value.typeOfStr == 1)
+                    if (node.Previous != null && node.Previous.Value.isPartOfSpeech("名詞", "非自立", "副詞可能") && node.Previous.Value.typeOfStr == SpChunk.tosKanji)
                     {
                         前ノード追加(node);
                         continue;
@@ -2924,7 +2924,7 @@ namespace AppLint01.SpLint
                     {
                         if (node.品詞Lint判定("要素", "*", "先行詞"))
                         {
-                            if ((node.先行詞状態 & 0x80) != 0)
+                            if ((node.先行詞状態 & SpClaim.clWarning) != 0)
                             {
                                 rng.Shading.BackgroundPatternColor = WdColor.wdColorGray10;
 

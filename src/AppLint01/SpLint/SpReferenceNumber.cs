@@ -32,22 +32,22 @@ namespace AppLint01.SpLint
         }
         public bool addEval(SpChunk achunk, SpChunk achunk2 = null)
         {
-            // A token with padding, or with any type bit in mask 275, ends the candidate before
+            // A token with padding, or with kanji, katakana, Cyrillic or hiragana, ends the candidate before
             // the text is evaluated.
-            if (achunk.padding.Length > 0 || (achunk.typeOfStr & 275)!= 0)
+            if (achunk.padding.Length > 0 || (achunk.typeOfStr & (SpChunk.tosKanji | SpChunk.tosKatakana | SpChunk.tosCyrillic | SpChunk.tosHiragana))!= 0)
             {
                 return false;
             }
             if (achunk2 != null)
             {
-                if (achunk2.padding.Length > 0 || (achunk2.typeOfStr & 275) != 0)
+                if (achunk2.padding.Length > 0 || (achunk2.typeOfStr & (SpChunk.tosKanji | SpChunk.tosKatakana | SpChunk.tosCyrillic | SpChunk.tosHiragana)) != 0)
                 {
                     return false;
                 }
             }
-            // When the candidate so far is only type 512, a counter-suffix noun of two or more
+            // When the candidate so far is only digits, a counter-suffix noun of two or more
             // characters is not joined.
-            if (typeOfStr == 512 &&
+            if (typeOfStr == SpChunk.tosNumber &&
                     achunk.isPartOfSpeech("名詞", "接尾", "助数詞") &&
                     achunk.表層形.Length >= 2)
             {
