@@ -234,11 +234,9 @@ namespace AppLint01.SpLint
                 if (aw.CancellationPending == true)
                 {
                     e.Cancel = true;
-                    return; ;
+                    return;
                 }
-                DateTime dt1;
-                dt1 = DateTime.Now;
-                long dTicks = dt1.Ticks;
+                long dTicks = DateTime.Now.Ticks;
                 // Reports at most every 6,000,000 ticks, that is 0.6 s. For example, 30 of 120
                 // paragraphs gives 30 * 100 / 120 = 25 %.
                 if ((dTicks - sTicks) > 6000 * 1000)
@@ -347,11 +345,9 @@ namespace AppLint01.SpLint
                 if (aw.CancellationPending == true)
                 {
                     e.Cancel = true;
-                    return; ;
+                    return;
                 }
-                DateTime dt1;
-                dt1 = DateTime.Now;
-                long dTicks = dt1.Ticks;
+                long dTicks = DateTime.Now.Ticks;
                 // This threshold is 600,000 ticks, that is 0.06 s, ten times more often than while
                 // reading paragraphs.
                 if ((dTicks - sTicks) > 600 * 1000)
@@ -515,7 +511,7 @@ namespace AppLint01.SpLint
                 if (aw.CancellationPending == true)
                 {
                     e.Cancel = true;
-                    return; ;
+                    return;
                 }
 
                 dt = DateTime.Now;

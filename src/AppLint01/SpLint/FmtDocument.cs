@@ -268,10 +268,8 @@ namespace AppLint01.SpLint
             BackgroundWorker worker = (BackgroundWorker)sender;
             int param = (int)e.Argument;
 
-            DateTime dObj = System.DateTime.Now;
             int i = 0;  //段落処理を行った数をカウンタ
-            dObj = System.DateTime.Now;
-            long tTime = dObj.Ticks;
+            long tTime = DateTime.Now.Ticks;
             // m_rangeAll comes from eraseMarker or DoPageSetupDirect; when it is null there is
             // nothing to format.
             if (m_rangeAll == null)
@@ -313,11 +311,10 @@ namespace AppLint01.SpLint
                         wDocument.Application.ScreenUpdating = true;
                         return;
                     }
-                    dObj = System.DateTime.Now;
-                    long wkTime = dObj.Ticks;
+                    long wkTime = DateTime.Now.Ticks;
                     // Progress is reported about every 0.6 s, since 6,000,000 ticks at 100 ns each is
                     // 0.6 s, to limit cross-thread traffic.
-                    if (wkTime - tTime > 60000000 / 10)
+                    if (wkTime - tTime > 6000000)
                     {
                         Thread.Sleep(16);
                         // The percentage divides by the document's paragraph count, which can differ
@@ -352,7 +349,7 @@ namespace AppLint01.SpLint
             if (paragraph.FirstLineIndent > 0)
             {
                 // The character-unit indent is truncated, so 1.5 characters gives one space.
-                string tabstr = new string((char)('\u3000'), (int)(paragraph.CharacterUnitFirstLineIndent - 0));
+                string tabstr = new string('\u3000', (int)paragraph.CharacterUnitFirstLineIndent);
                 paragraph.Range.InsertBefore(tabstr);
                 paragraph.CharacterUnitFirstLineIndent = 0;
                 paragraph.FirstLineIndent = 0;
@@ -416,7 +413,7 @@ namespace AppLint01.SpLint
             paragraphFormat.PageBreakBefore = 0;
             paragraphFormat.NoLineNumber = 0;
             paragraphFormat.Hyphenation = (int)Microsoft.Office.Interop.Word.WdTriState.wdTrue;
-            paragraphFormat.FirstLineIndent = wDocument.Application.MillimetersToPoints((float)0);
+            paragraphFormat.FirstLineIndent = wDocument.Application.MillimetersToPoints(0);
             paragraphFormat.OutlineLevel = Microsoft.Office.Interop.Word.WdOutlineLevel.wdOutlineLevelBodyText;
             paragraphFormat.CharacterUnitLeftIndent = 0;
             paragraphFormat.CharacterUnitRightIndent = 0;

@@ -64,7 +64,7 @@ namespace AppLint01.SpLint
             if (rnTable.userDics[0].Length != 0)
                 mecab = NMeCab.Specialized.MeCabIpaDicTagger.Create(rnTable.applintPath, rnTable.userDics);
             else
-                mecab = NMeCab.Specialized.MeCabIpaDicTagger.Create(rnTable.applintPath, (string[])null);
+                mecab = NMeCab.Specialized.MeCabIpaDicTagger.Create(rnTable.applintPath, null);
             // The tagger has already been created at this point, so the table can be released.
             rnTable.Dispose();
         }
@@ -115,8 +115,8 @@ namespace AppLint01.SpLint
 
             if (count > 0)
             {
-                object _start = (object)(0);
-                object _end = (object)(wDocument.Characters[count].End);
+                object _start = 0;
+                object _end = wDocument.Characters[count].End;
 
                 Microsoft.Office.Interop.Word.Range aRange = wDocument.Range(ref _start, ref _end);
                 aRange.Font.Shading.BackgroundPatternColor = Microsoft.Office.Interop.Word.WdColor.wdColorAutomatic;

@@ -139,8 +139,8 @@ namespace AppLint01.SpLint
                     LinkedListNode<SpChunk> firstNode = チャンク.First;
                     LinkedListNode<SpChunk> lastNode = チャンク.Last;
 
-                    object _start = (object)(firstNode.Value.rng.Characters[firstNode.Value.index + 1].Start);
-                    object _end = (object)(lastNode.Value.rng.Characters[lastNode.Value.index + lastNode.Value.表層形.Length].End);
+                    object _start = firstNode.Value.rng.Characters[firstNode.Value.index + 1].Start;
+                    object _end = lastNode.Value.rng.Characters[lastNode.Value.index + lastNode.Value.表層形.Length].End;
 
                     // 文章の範囲の取得
                     m_range = wDocument.Range(ref _start, ref _end);
@@ -294,8 +294,8 @@ namespace AppLint01.SpLint
                 if (spChunk.表層形.Length == 0) return null;
                 if (spChunk.rng.Characters.Count < spChunk.index + 1) return null;
 
-                object _start = (object)(spChunk.rng.Characters[spChunk.index + 1].Start);
-                object _end = (object)(spChunk.rng.Characters[spChunk.index + spChunk.表層形.Length].End);
+                object _start = spChunk.rng.Characters[spChunk.index + 1].Start;
+                object _end = spChunk.rng.Characters[spChunk.index + spChunk.表層形.Length].End;
 
                 return wDocument.Range(ref _start, ref _end);
             }

@@ -155,8 +155,6 @@ namespace AppLint01.SpLint
         public int 判定スコア()
         {
             int score = 0;
-            int kakkoRound = 0;
-            int kakkoSquare = 0;
             // Used as a stack of brackets. An opener is pushed, and a closer pops only a matching
             // opener on top. A closer with nothing to match is pushed, so it can never be popped.
             // After the loop, anything left means unbalanced brackets, such as "（］" or a leading
@@ -170,12 +168,10 @@ namespace AppLint01.SpLint
                     case "（":
                         round += a0;
                         score += 4000;
-                        kakkoRound++;
                         break;
                     case "［":
                         round += a0;
                         score += 4000;
-                        kakkoSquare++;
                         break;
                     case "）":
                         if (round.Length == 0)
@@ -193,7 +189,6 @@ namespace AppLint01.SpLint
                                 round += a0;
                             }
                         }
-                        kakkoRound--;
                         break;
                     case "］":
                         if (round.Length == 0)
@@ -211,7 +206,6 @@ namespace AppLint01.SpLint
                                 round += a0;
                             }
                         }
-                        kakkoSquare--;
                         break;
                     // A bare "２", "３" or "ｎ" is accepted only as a multiplier right after a
                     // closing bracket. "（ＯＨ）２" scores 4000+5000+5000+4000 = 18000. At the start of
@@ -242,7 +236,7 @@ namespace AppLint01.SpLint
                         if (m_elementList[i].Length >= 2)
                         {
                             a = m_elementList[i].Substring(0, 2);
-                            if (char.IsDigit(Convert.ToChar(a.Substring(1, 1))) == true)
+                            if (char.IsDigit(a[1]))
                             {
                                 a = a.Substring(0, 1);
                             }

@@ -428,7 +428,7 @@ namespace AppLint01.SpLint
             this.feature = node.Feature;
             品詞設定();
 
-            this.stat = (MeCabNodeStat)node.Stat;
+            this.stat = node.Stat;
 
 
             padding = aPadding;
