@@ -263,16 +263,16 @@ namespace MeCabWrapper
                             "utf8",
                             "user.csv"  //単語追加ファイル
                         };
-                        Int32 szOption = argOption.Length;
+                        Int32 argCount = argOption.Length;
                         // Native code does not map Windows separators; on Windows this changes nothing.
                         argOption[0] = libPath.Replace('\\', System.IO.Path.DirectorySeparatorChar);
                         argOption[2] = userdicPath.Replace('\\', System.IO.Path.DirectorySeparatorChar);
                         argOption[7] = csvPath.Replace('\\', System.IO.Path.DirectorySeparatorChar);
                         // The bitness check selects the import whose DLL matches the process.
                         if ( Environment.Is64BitProcess ) {
-                            NativeMethods.mecab_dict_index64(szOption, argOption);
+                            NativeMethods.mecab_dict_index64(argCount, argOption);
                         } else {
-                            NativeMethods.mecab_dict_index(szOption, argOption);
+                            NativeMethods.mecab_dict_index(argCount, argOption);
                         }
                     } finally {
                         System.IO.Directory.SetCurrentDirectory(oldDirectory);
@@ -315,14 +315,14 @@ namespace MeCabWrapper
                             "utf8",
                             "user.csv"  //単語追加ファイル
                         };
-                        Int32 szOption = argOption.Length;
+                        Int32 argCount = argOption.Length;
                         argOption[0] = libPath;
                         argOption[2] = userdicPath;
                         argOption[7] = csvPath;
 
                         using ( UnManagedDll unmanaged = new UnManagedDll(libPath) ) {
                             d_mecab_dict_index func = unmanaged.GetProcDelegate<d_mecab_dict_index>("mecab_dict_index");
-                            func(szOption, argOption);
+                            func(argCount, argOption);
                             unmanaged.Dispose();
                         }
                     } finally {

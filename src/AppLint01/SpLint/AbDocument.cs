@@ -46,9 +46,9 @@ namespace AppLint01.SpLint
                 MessageBox.Show("変更履歴の記録をオフしてくたさい");
                 return;
             }
-            for (int I = 0; I < 24; I++)
+            for (int i = 0; i < 24; i++)
             {
-                sw[I] = new Stopwatch();
+                sw[i] = new Stopwatch();
             }
             // Line breaks must become paragraph marks before any paragraph is read, because each
             // Word paragraph becomes one SpParagraph.
@@ -196,10 +196,10 @@ namespace AppLint01.SpLint
         }
         private void ProgressDialog_Support_DoReadParagraphs(object sender, DoWorkEventArgs e)
         {
-            BackgroundWorker aw = (BackgroundWorker)sender;
-            int ok = (int)e.Argument;
+            BackgroundWorker worker = (BackgroundWorker)sender;
+            int Threshold = (int)e.Argument;
             int progress;
-            int pp = 0;
+            int totalCount = 0;
             SpParagraph spPara = null;
 
             DateTime dt;
@@ -228,10 +228,10 @@ namespace AppLint01.SpLint
                         }
                         break;
                 }
-                pp++;
+                totalCount++;
                 // Cancel is checked after the paragraph has been added. A cancelled read leaves
                 // the lists partly filled.
-                if (aw.CancellationPending == true)
+                if (worker.CancellationPending == true)
                 {
                     e.Cancel = true;
                     return;
@@ -242,8 +242,8 @@ namespace AppLint01.SpLint
                 if ((dTicks - sTicks) > 6000 * 1000)
                 {   //単位は100ns
                     System.Threading.Thread.Sleep(5);
-                    progress = pp * 100 / wDocument.Paragraphs.Count;
-                    aw.ReportProgress(progress, spPara.項目名 + spPara.段落番号);
+                    progress = totalCount * 100 / wDocument.Paragraphs.Count;
+                    worker.ReportProgress(progress, spPara.項目名 + spPara.段落番号);
                     sTicks = dTicks;
                 }
             }//読み込み終了
@@ -302,13 +302,13 @@ namespace AppLint01.SpLint
         }
         private void ProgressDialog_Support_DoMorphologicalAnalysisAntecedent(object sender, DoWorkEventArgs e)
         {
-            BackgroundWorker aw = (BackgroundWorker)sender;
-            int ok = (int)e.Argument;
+            BackgroundWorker worker = (BackgroundWorker)sender;
+            int Threshold = (int)e.Argument;
 
             int progress;
             DateTime dt = DateTime.Now;
             long sTicks = dt.Ticks;
-            int pp = 0;
+            int totalCount = 0;
             // Each claim runs the full step sequence in this order before the next claim starts.
             foreach (SpClaim sp in sp請求の範囲2.m_請求項)
             {
@@ -341,8 +341,8 @@ namespace AppLint01.SpLint
                 // Receives the joined mismatch text, which is empty when no cited earlier claim
                 // has a different title.
                 sp.発明の名称チェック(citeTitle);
-                pp++;
-                if (aw.CancellationPending == true)
+                totalCount++;
+                if (worker.CancellationPending == true)
                 {
                     e.Cancel = true;
                     return;
@@ -353,8 +353,8 @@ namespace AppLint01.SpLint
                 if ((dTicks - sTicks) > 600 * 1000)
                 {   //単位は100ns
                     System.Threading.Thread.Sleep(5);
-                    progress = pp * 100 / sp請求の範囲2.m_請求項.Count;
-                    aw.ReportProgress(progress, "【請求項" + sp.m_請求項番号.ToString() + "】");
+                    progress = totalCount * 100 / sp請求の範囲2.m_請求項.Count;
+                    worker.ReportProgress(progress, "【請求項" + sp.m_請求項番号.ToString() + "】");
                     sTicks = dTicks;
                 }
             }
@@ -381,38 +381,38 @@ namespace AppLint01.SpLint
                     System.IO.Directory.CreateDirectory(outputPath);
                 }
 
-                using (StreamWriter sw = new StreamWriter(outputPath + @"\" + filename_ex + "02.txt", false, System.Text.Encoding.GetEncoding("utf-8")))
+                using (StreamWriter writer = new StreamWriter(outputPath + @"\" + filename_ex + "02.txt", false, System.Text.Encoding.GetEncoding("utf-8")))
                 {
                     foreach (SpClaim sp in sp書類)
                     {
                         foreach (SpParagraph sp段落 in sp.m_paraList)
                         {
-                            sw.WriteLine(sp段落.dbgChunk02);
+                            writer.WriteLine(sp段落.dbgChunk02);
                         }
                     }
-                    sw.Close();
+                    writer.Close();
                 }
-                using (StreamWriter sw = new StreamWriter(outputPath + @"\" + filename_ex + "00.txt", false, System.Text.Encoding.GetEncoding("utf-8")))
+                using (StreamWriter writer = new StreamWriter(outputPath + @"\" + filename_ex + "00.txt", false, System.Text.Encoding.GetEncoding("utf-8")))
                 {
                     foreach (SpClaim sp in sp書類)
                     {
                         foreach (SpParagraph sp段落 in sp.m_paraList)
                         {
-                            sw.WriteLine(sp段落.dbgChunk00);
+                            writer.WriteLine(sp段落.dbgChunk00);
                         }
                     }
-                    sw.Close();
+                    writer.Close();
                 }
-                using (StreamWriter sw = new StreamWriter(outputPath + @"\" + filename_ex + "01.txt", false, System.Text.Encoding.GetEncoding("utf-8")))
+                using (StreamWriter writer = new StreamWriter(outputPath + @"\" + filename_ex + "01.txt", false, System.Text.Encoding.GetEncoding("utf-8")))
                 {
                     foreach (SpClaim sp in sp書類)
                     {
                         foreach (SpParagraph sp段落 in sp.m_paraList)
                         {
-                            sw.WriteLine(sp段落.dbgChunk01);
+                            writer.WriteLine(sp段落.dbgChunk01);
                         }
                     }
-                    sw.Close();
+                    writer.Close();
                 }
             }
             catch (Exception error)
@@ -433,15 +433,15 @@ namespace AppLint01.SpLint
                 {
                     System.IO.Directory.CreateDirectory(outputPath);
                 }
-                using (StreamWriter sw = new StreamWriter(outputPath + @"\" + filename_ex + "03.txt", false, System.Text.Encoding.GetEncoding("utf-8")))
+                using (StreamWriter writer = new StreamWriter(outputPath + @"\" + filename_ex + "03.txt", false, System.Text.Encoding.GetEncoding("utf-8")))
                 {
                     int i = 0;
-                    foreach (System.Diagnostics.Stopwatch sws in stopws)
+                    foreach (System.Diagnostics.Stopwatch stopwatch in stopws)
                     {
-                        sw.WriteLine(i.ToString() + ":" + sws.ElapsedMilliseconds.ToString());
+                        writer.WriteLine(i.ToString() + ":" + stopwatch.ElapsedMilliseconds.ToString());
                         i++;
                     }
-                    sw.Close();
+                    writer.Close();
                 }
             }
             catch (Exception error)
@@ -491,14 +491,14 @@ namespace AppLint01.SpLint
         }
         private void ProgressDialog_Support_請求項マーク(object sender, DoWorkEventArgs e)
         {
-            BackgroundWorker aw = (BackgroundWorker)sender;
+            BackgroundWorker worker = (BackgroundWorker)sender;
 
-            int ok = (int)e.Argument;
+            int Threshold = (int)e.Argument;
             DateTime dt = DateTime.Now;
             long sTicks = dt.Ticks;
             int progress;
-            int pp;
-            pp = 0;
+            int totalCount;
+            totalCount = 0;
             foreach (SpClaim sp in sp請求の範囲2.m_請求項)
             {
                 foreach (SpParagraph para in sp.m_paraList)
@@ -507,8 +507,8 @@ namespace AppLint01.SpLint
                     // claim is never left half marked.
                     para.先行詞マーク();
                 }
-                pp++;
-                if (aw.CancellationPending == true)
+                totalCount++;
+                if (worker.CancellationPending == true)
                 {
                     e.Cancel = true;
                     return;
@@ -517,8 +517,8 @@ namespace AppLint01.SpLint
                 dt = DateTime.Now;
                 if (((dt.Ticks) - sTicks) > 600 * 1000)
                 {   //単位は100ns
-                    progress = pp * 100 / sp請求の範囲2.m_請求項.Count;
-                    aw.ReportProgress(progress, "【請求項" + sp.m_請求項番号.ToString() + "】");
+                    progress = totalCount * 100 / sp請求の範囲2.m_請求項.Count;
+                    worker.ReportProgress(progress, "【請求項" + sp.m_請求項番号.ToString() + "】");
                     sTicks = dt.Ticks;
                 }
             }

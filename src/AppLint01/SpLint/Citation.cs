@@ -52,15 +52,15 @@ namespace AppLint01.SpLint
                 }
 
                 LinkedListNode<SpChunk> node前 = null;
-                int pre = 0;
-                int start = 0;
+                int 番号 = 0;
+                int 前番号 = 0;
 
                 m_エラーメッセージ = "";
                 while (番号判定(node))
                 {
                     // 番号判定 has just cleared this node's list and stored exactly one number, so
                     // index 0 is always present.
-                    pre = node.Value.m_CitationList[0];
+                    番号 = node.Value.m_CitationList[0];
                     if (node前 != null)
                     {
                         // A range word sits between the previous number and this one: fill in
@@ -69,9 +69,9 @@ namespace AppLint01.SpLint
                         if (node前.Value.品詞Lint判定("引用部", "連続", null))
                         {
                             m_and = true;
-                            // The range starts at start, the previous number, which is already in
+                            // The range starts at 前番号, the previous number, which is already in
                             // the list; the Contains checks keep the lists free of duplicates.
-                            for (int i = start; i < pre; i++)
+                            for (int i = 前番号; i < 番号; i++)
                             {
                                 if (!node請求項.Value.m_CitationList.Contains(i))
                                 {
@@ -94,15 +94,15 @@ namespace AppLint01.SpLint
                             m_and = true;
                         }
                     }
-                    if (!node請求項.Value.m_CitationList.Contains(pre))
+                    if (!node請求項.Value.m_CitationList.Contains(番号))
                     {
-                        node請求項.Value.m_CitationList.Add(pre);
+                        node請求項.Value.m_CitationList.Add(番号);
                     }
-                    if (!m_CitationList.Contains(pre))
+                    if (!m_CitationList.Contains(番号))
                     {
-                        m_CitationList.Add(pre);
+                        m_CitationList.Add(番号);
                     }
-                    start = pre;
+                    前番号 = 番号;
                     node.Value.品詞Lint設定("引用部", "引用", "");
 
                     node = node.Next;

@@ -319,8 +319,8 @@ namespace AppLint01.SpLint
                         Thread.Sleep(16);
                         // The percentage divides by the document's paragraph count, which can differ
                         // from the count in m_rangeAll.
-                        int parcent = (i * 100) / wDocument.Paragraphs.Count;
-                        worker.ReportProgress(parcent, i.ToString());
+                        int percent = (i * 100) / wDocument.Paragraphs.Count;
+                        worker.ReportProgress(percent, i.ToString());
                         tTime = wkTime;
                     }
                 }

@@ -81,7 +81,7 @@ namespace AppLint01.SpLint
         /// </summary>
         private string to漢数字(long number)
         {
-            string strree = "";
+            string result = "";
             string[] sOne = { "", "", "二", "三", "四", "五", "六", "七", "八", "九" };
             string[] sHalf1 = { "", "一", "二", "三", "四", "五", "六", "七", "八", "九" };
             string[] sHalf2 = { "〇", "一", "二", "三", "四", "五", "六", "七", "八", "九" };
@@ -139,30 +139,30 @@ namespace AppLint01.SpLint
                     case 100000000:
                         if (strBlock.Length > 0)
                         {
-                            strree = strree + strBlock + "億";
+                            result = result + strBlock + "億";
                         }
                         break;
                     case 10000:
                         if (strBlock.Length > 0)
                         {
-                            strree = strree + strBlock + "万";
+                            result = result + strBlock + "万";
                         }
                         break;
                     case 1000000000000:
                         if (strBlock.Length > 0)
                         {
-                            strree = strree + strBlock + "兆";
+                            result = result + strBlock + "兆";
                         }
                         break;
                     case 1:
                         if (strBlock.Length > 0)
                         {
-                            strree = strree + strBlock;
+                            result = result + strBlock;
                         }
                         break;
                 }
             }
-            return strree;
+            return result;
         }
 
         /// <summary>
@@ -170,7 +170,7 @@ namespace AppLint01.SpLint
         /// </summary>
         private string to漢数字arabic(long number)
         {
-            string strree = "";
+            string result = "";
             string[] sHalf2 = { "〇", "一", "二", "三", "四", "五", "六", "七", "八", "九" };
 
             if (number == 0)
@@ -184,10 +184,10 @@ namespace AppLint01.SpLint
             while (number > 0)
             {
                 long digit = number % 10;
-                strree = sHalf2[digit] + strree;
+                result = sHalf2[digit] + result;
                 number = number / 10;
             }
-            return strree;
+            return result;
         }
 
         #region IDisposable Support

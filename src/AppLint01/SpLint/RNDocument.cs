@@ -122,19 +122,19 @@ namespace AppLint01.SpLint
         /// <summary>
         /// 明細書の段落を順に処理する（ワーカー側）。段落ごとにキャンセルを確かめ、進捗を報告する。
         /// </summary>
-        private void 明細書段落処理(BackgroundWorker aw, DoWorkEventArgs e, Action<SpParagraph> 処理)
+        private void 明細書段落処理(BackgroundWorker worker, DoWorkEventArgs e, Action<SpParagraph> 処理)
         {
-            int ok = (int)e.Argument;
+            int Threshold = (int)e.Argument;
 
             int progress;
             DateTime dt = DateTime.Now;
             long sTicks = dt.Ticks;
-            int pp = 0;
+            int totalCount = 0;
             foreach (SpParagraph sp in sp明細書)
             {
                 処理(sp);
-                pp++;
-                if (aw.CancellationPending == true)
+                totalCount++;
+                if (worker.CancellationPending == true)
                 {
                     e.Cancel = true;
                     return;
@@ -144,8 +144,8 @@ namespace AppLint01.SpLint
                 if ((dTicks - sTicks) > 600 * 1000)
                 {   //単位は100ns
                     System.Threading.Thread.Sleep(5);
-                    progress = pp * 100 / sp明細書.Count;
-                    aw.ReportProgress(progress, sp.項目名 + sp.段落番号);
+                    progress = totalCount * 100 / sp明細書.Count;
+                    worker.ReportProgress(progress, sp.項目名 + sp.段落番号);
                     sTicks = dTicks;
                 }
             }

@@ -165,17 +165,17 @@ namespace AppLint01.SpLint
             {
                 string[] 要素群 = kvp1.Value.Split('|');
                 string 符号 = kvp1.Key;
-                string yousou = 要素群[0];
-                foreach (string kvp2 in 要素群)
+                string 正要素 = 要素群[0];
+                foreach (string 要素名 in 要素群)
                 {
-                    if (dic出現回数[yousou + 符号] < dic出現回数[kvp2 + 符号])
+                    if (dic出現回数[正要素 + 符号] < dic出現回数[要素名 + 符号])
                     {
-                        yousou = kvp2;
+                        正要素 = 要素名;
                     }
                 }
 
                 // Add throws if this runs twice on the same instance.
-                dic正符号表.Add(符号, yousou);
+                dic正符号表.Add(符号, 正要素);
             }
 
             foreach (KeyValuePair<string, string> kvp1 in dic正符号表)

@@ -24,7 +24,7 @@ namespace AppLint01.SpLint
         /// </summary>
         public bool makeUserDic()
         {
-            SpParagraph spSentence = null;
+            SpParagraph spParagraph = null;
             using (MeCabWrapper.GenUserDic genUserDic = new MeCabWrapper.GenUserDic())
             {
                 // Clears the existing dictionary so entries from an earlier run do not accumulate.
@@ -33,11 +33,11 @@ namespace AppLint01.SpLint
                 {
                     // Each paragraph is built with the previous one, so paragraphs must be visited
                     // in document order.
-                    spSentence = new SpParagraph(wDocument, wParagraph, spSentence, null);
-                    if (spSentence.書類名 == "明細書" && spSentence.項目名 == "【符号の説明】" && spSentence.記載.Length > 0)
+                    spParagraph = new SpParagraph(wDocument, wParagraph, spParagraph, null);
+                    if (spParagraph.書類名 == "明細書" && spParagraph.項目名 == "【符号の説明】" && spParagraph.記載.Length > 0)
                     {
                         char[] separateReference = { '。', '、', '，', ',', '～', '\r', '\n', '\f' };
-                        foreach (string chkRp in spSentence.記載.Split(separateReference))
+                        foreach (string chkRp in spParagraph.記載.Split(separateReference))
                         {
                             if (chkRp.Length > 0)
                             {

@@ -89,15 +89,15 @@ namespace AppLint01.SpLint
             fnd.Replacement.Text = "^p";
             fnd.MatchFuzzy = false;
             fnd.Forward = true;
-            object missing2 = "^l";
-            object missing3 = "^p";
-            object rp = Microsoft.Office.Interop.Word.WdReplace.wdReplaceAll;
+            object findText = "^l";
+            object replaceText = "^p";
+            object replaceAll = Microsoft.Office.Interop.Word.WdReplace.wdReplaceAll;
             // The 15-argument Find.Execute form: FindText, eight unused options, ReplaceWith,
             // Replace and four more. The positions matter.
             fnd.Execute(
-                ref missing2,
+                ref findText,
                 ref missing, ref missing, ref missing, ref missing, ref missing, ref missing,
-                ref missing, ref missing, ref missing3, ref rp,
+                ref missing, ref missing, ref replaceText, ref replaceAll,
                 ref missing, ref missing, ref missing, ref missing);
 
             // End is set before Start so the original range is valid at each step.
@@ -481,41 +481,41 @@ namespace AppLint01.SpLint
                     _ = Directory.CreateDirectory(path);
                 }
 
-                using (StreamWriter writter = new StreamWriter(
+                using (StreamWriter writer = new StreamWriter(
                         path + "\\" + filename_ex + "02.txt", false, Encoding.GetEncoding("utf-8")))
                 {
                     foreach (SpParagraph paragraph in sp書類)
                     {
-                        writter.WriteLine(paragraph.dbgChunk02);
+                        writer.WriteLine(paragraph.dbgChunk02);
                     }
-                    writter.Close();
+                    writer.Close();
                 }
-                using (StreamWriter writter = new StreamWriter(
+                using (StreamWriter writer = new StreamWriter(
                         path + "\\" + filename_ex + "00.txt", false, Encoding.GetEncoding("utf-8")))
                 {
                     foreach (SpParagraph paragraph in sp書類)
                     {
-                        writter.WriteLine(paragraph.dbgChunk00);
+                        writer.WriteLine(paragraph.dbgChunk00);
                     }
-                    writter.Close();
+                    writer.Close();
                 }
-                using (StreamWriter writter = new StreamWriter(
+                using (StreamWriter writer = new StreamWriter(
                         path + "\\" + filename_ex + "01.txt", false, Encoding.GetEncoding("utf-8")))
                 {
                     foreach (SpParagraph paragraph in sp書類)
                     {
-                        writter.WriteLine(paragraph.dbgChunk01);
+                        writer.WriteLine(paragraph.dbgChunk01);
                     }
-                    writter.Close();
+                    writer.Close();
                 }
-                using (StreamWriter writter = new StreamWriter(
+                using (StreamWriter writer = new StreamWriter(
                         path + "\\" + filename_ex + "D02.txt", false, Encoding.GetEncoding("utf-8")))
                 {
                     foreach (SpParagraph paragraph in sp書類)
                     {
-                        writter.WriteLine(paragraph.dbgDeepChunk02);
+                        writer.WriteLine(paragraph.dbgDeepChunk02);
                     }
-                    writter.Close();
+                    writer.Close();
                 }
             }
             catch (Exception)
@@ -539,16 +539,16 @@ namespace AppLint01.SpLint
                     _ = Directory.CreateDirectory(path);
                 }
 
-                using (StreamWriter writter = new StreamWriter(
+                using (StreamWriter writer = new StreamWriter(
                         path + "\\" + filename_ex + "03.txt", false, Encoding.GetEncoding("utf-8")))
                 {
                     int i = 0;
-                    foreach (System.Diagnostics.Stopwatch sw in stopws)
+                    foreach (System.Diagnostics.Stopwatch stopwatch in stopws)
                     {
-                        writter.WriteLine(i.ToString() + ":" + sw.ElapsedMilliseconds.ToString());
+                        writer.WriteLine(i.ToString() + ":" + stopwatch.ElapsedMilliseconds.ToString());
                         i++;
                     }
-                    writter.Close();
+                    writer.Close();
                 }
 
             }

@@ -159,51 +159,51 @@ namespace AppLint01.SpLint
             // opener on top. A closer with nothing to match is pushed, so it can never be popped.
             // After the loop, anything left means unbalanced brackets, such as "（］" or a leading
             // "）", and the score becomes 0.
-            string round = "";
+            string 括弧列 = "";
             for (int i = 0; i < m_elementList.Count; i++ )
             {
-                string a0 = m_elementList[i];
-                switch (a0)
+                string 要素 = m_elementList[i];
+                switch (要素)
                 {
                     case "（":
-                        round += a0;
+                        括弧列 += 要素;
                         score += 4000;
                         break;
                     case "［":
-                        round += a0;
+                        括弧列 += 要素;
                         score += 4000;
                         break;
                     case "）":
-                        if (round.Length == 0)
+                        if (括弧列.Length == 0)
                         {
-                            round += a0;
+                            括弧列 += 要素;
                         }
                         else
                         {
-                            if (round.Substring(round.Length - 1, 1) == "（")
+                            if (括弧列.Substring(括弧列.Length - 1, 1) == "（")
                             {
-                                round = round.Substring(0, round.Length - 1);
+                                括弧列 = 括弧列.Substring(0, 括弧列.Length - 1);
                             }
                             else
                             {
-                                round += a0;
+                                括弧列 += 要素;
                             }
                         }
                         break;
                     case "］":
-                        if (round.Length == 0)
+                        if (括弧列.Length == 0)
                         {
-                            round += a0;
+                            括弧列 += 要素;
                         }
                         else
                         {
-                            if (round.Substring(round.Length - 1, 1) == "［")
+                            if (括弧列.Substring(括弧列.Length - 1, 1) == "［")
                             {
-                                round = round.Substring(0, round.Length - 1);
+                                括弧列 = 括弧列.Substring(0, 括弧列.Length - 1);
                             }
                             else
                             {
-                                round += a0;
+                                括弧列 += 要素;
                             }
                         }
                         break;
@@ -215,8 +215,8 @@ namespace AppLint01.SpLint
                     case "３":
                     case "ｎ":
                         if (i == 0) return 0;
-                        var ap = m_elementList[i - 1];
-                        if(ap == "）" || ap == "］")
+                        var 直前要素 = m_elementList[i - 1];
+                        if(直前要素 == "）" || 直前要素 == "］")
                         {
                             score += 4000;
                         }
@@ -227,29 +227,29 @@ namespace AppLint01.SpLint
                         }
                         break;
                     default:
-                        var a = "";
-                        var an = "";
+                        var 元素記号 = "";
+                        var 原子数 = "";
                         // Splits an element into its symbol and its count. If the second character
                         // is a digit, the symbol is one letter: "Ｏ２" becomes "Ｏ" and "２".
                         // Otherwise the first two characters form the symbol: "Ｎａ" becomes "Ｎａ"
                         // and "". char.IsDigit also treats full-width digits as digits.
                         if (m_elementList[i].Length >= 2)
                         {
-                            a = m_elementList[i].Substring(0, 2);
-                            if (char.IsDigit(a[1]))
+                            元素記号 = m_elementList[i].Substring(0, 2);
+                            if (char.IsDigit(元素記号[1]))
                             {
-                                a = a.Substring(0, 1);
+                                元素記号 = 元素記号.Substring(0, 1);
                             }
                         }
                         else
                         {
-                            a = m_elementList[i];
+                            元素記号 = m_elementList[i];
                         }
-                        an = m_elementList[i].Substring(a.Length);
-                        switch (a)
+                        原子数 = m_elementList[i].Substring(元素記号.Length);
+                        switch (元素記号)
                         {
                             case "Ｃ":
-                                switch (an)
+                                switch (原子数)
                                 {
                                     case "": score += 5000; break;
                                     // A written count of 0 or 1 is not used in a formula, so the
@@ -262,7 +262,7 @@ namespace AppLint01.SpLint
                             case "Ｈ":
                             case "Ｄ":
                             case "Ｔ":
-                                switch (an)
+                                switch (原子数)
                                 {
                                     case "": score += 5000; break;
                                     case "０": case "１": score = 0; return score;
@@ -271,7 +271,7 @@ namespace AppLint01.SpLint
                                 }
                                 break;
                             case "Ｆ":
-                                switch (an)
+                                switch (原子数)
                                 {
                                     case "": score += 5000; break;
                                     case "０": case "１": score = 0; return score;
@@ -280,7 +280,7 @@ namespace AppLint01.SpLint
                                 }
                                 break;
                             case "Ｉ":
-                                switch (an)
+                                switch (原子数)
                                 {
                                     case "": score += 5000; break;
                                     case "０": case "１": score = 0; return score;
@@ -289,7 +289,7 @@ namespace AppLint01.SpLint
                                 }
                                 break;
                             case "Ｋ":
-                                switch (an)
+                                switch (原子数)
                                 {
                                     case "": score += 5000; break;
                                     case "０": case "１": score = 0; return score;
@@ -298,7 +298,7 @@ namespace AppLint01.SpLint
                                 }
                                 break;
                             case "Ｎ":
-                                switch (an)
+                                switch (原子数)
                                 {
                                     case "": score += 5000; break;
                                     case "０": case "１": score = 0; return score;
@@ -307,7 +307,7 @@ namespace AppLint01.SpLint
                                 }
                                 break;
                             case "Ｏ":
-                                switch (an)
+                                switch (原子数)
                                 {
                                     case "": score += 5000; break;
                                     case "０": case "１": score = 0; return score;
@@ -318,7 +318,7 @@ namespace AppLint01.SpLint
                                 }
                                 break;
                             case "Ｐ":
-                                switch (an)
+                                switch (原子数)
                                 {
                                     case "": score += 5000; break;
                                     case "０": case "１": score = 0; return score;
@@ -327,7 +327,7 @@ namespace AppLint01.SpLint
                                 }
                                 break;
                             case "Ｓ": case "Ｕ": case "Ｖ": case "Ｗ": case "Ｙ":
-                                switch (an)
+                                switch (原子数)
                                 {
                                     case "": score += 5000; break;
                                     case "０": case "１": score = 0; return score;
@@ -361,7 +361,7 @@ namespace AppLint01.SpLint
                             case "Ｘｅ":
                             case "Ｙｂ":
                             case "Ｚｎ": case "Ｚｒ":
-                                switch (an)
+                                switch (原子数)
                                 {
                                     case "": score += 7000; break;
                                     case "０": case "１": score = 0; return score;
@@ -375,7 +375,7 @@ namespace AppLint01.SpLint
                         break;
                 }
             }
-            if (round.Length != 0)
+            if (括弧列.Length != 0)
             {
                 score = 0;
             }

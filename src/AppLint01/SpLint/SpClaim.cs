@@ -447,7 +447,7 @@ namespace AppLint01.SpLint
         {
             if (m_連番エラー)
                 return;
-            string conjunctDeGozant = "";
+            string 前記状態 = "";
             for (LinkedListNode<SpChunk> node = 深層チャンク.First; node != null; node = node.Next)
             {
                 if (node.Value.品詞Lint == "非要素")
@@ -459,12 +459,12 @@ namespace AppLint01.SpLint
                 switch (node.Value.品詞Lint)
                 {
                     case "前記":
-                        conjunctDeGozant = "前記";
+                        前記状態 = "前記";
                         break;
                     case "要素":
                         {
                             string 前記付き名詞 = node.Value.全角表層形;
-                            if (conjunctDeGozant == "前記" || (node.Value.CPrevious != null && node.Value.CPrevious.品詞Lint2 == "被前記"))
+                            if (前記状態 == "前記" || (node.Value.CPrevious != null && node.Value.CPrevious.品詞Lint2 == "被前記"))
                             {
                                 node.Value.品詞Lint2 = "被前記";
                                 int iState = 先行詞状態探索(node, 前記付き名詞);
@@ -491,7 +491,7 @@ namespace AppLint01.SpLint
                                         break;
                                 }
                                 if (node.Value.Parent == null || node.Value.全角表層形 == node.Value.Parent.全角表層形)
-                                    conjunctDeGozant = "";
+                                    前記状態 = "";
                             }
                             break;
                         }

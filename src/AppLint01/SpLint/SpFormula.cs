@@ -128,35 +128,35 @@ namespace AppLint01.SpLint
         {
             if (m_termList.Count == 0)
                 return -1;
-            string a0 = m_termList[0];
-            if (括弧閉.Contains(a0) || (演算子.Contains(a0) && a0 != "＋" && a0 != "－" && a0 != "−"))
+            string 先頭項 = m_termList[0];
+            if (括弧閉.Contains(先頭項) || (演算子.Contains(先頭項) && 先頭項 != "＋" && 先頭項 != "－" && 先頭項 != "−"))
                 return -1;
 
             int score = 0;
             int n演算子 = 0;
             bool 項の後 = false;      // 直前が項か閉じ括弧
-            string round = "";        // 開いている括弧の並び
-            foreach (string a in m_termList)
+            string 括弧列 = "";        // 開いている括弧の並び
+            foreach (string 項 in m_termList)
             {
-                if (括弧開.Contains(a))
+                if (括弧開.Contains(項))
                 {
-                    round += a;
+                    括弧列 += 項;
                     項の後 = false;
                 }
-                else if (括弧閉.Contains(a))
+                else if (括弧閉.Contains(項))
                 {
                     // 対応する括弧開がないか、括弧の中が空か演算子で終わる
-                    if (round.Length == 0 || 括弧開.IndexOf(round[round.Length - 1]) != 括弧閉.IndexOf(a) || !項の後)
+                    if (括弧列.Length == 0 || 括弧開.IndexOf(括弧列[括弧列.Length - 1]) != 括弧閉.IndexOf(項) || !項の後)
                         return 0;
-                    round = round.Substring(0, round.Length - 1);
+                    括弧列 = 括弧列.Substring(0, 括弧列.Length - 1);
                 }
-                else if (演算子.Contains(a))
+                else if (演算子.Contains(項))
                 {
                     if (項の後)
                     {
                         n演算子++;
                     }
-                    else if (a != "＋" && a != "－" && a != "−")
+                    else if (項 != "＋" && 項 != "－" && 項 != "−")
                     {
                         // 演算子が続く
                         return 0;
@@ -169,7 +169,7 @@ namespace AppLint01.SpLint
                 }
                 score += 1000;
             }
-            if (n演算子 == 0 || !項の後 || round.Length != 0)
+            if (n演算子 == 0 || !項の後 || 括弧列.Length != 0)
                 return 0;
             return 10000 + score;
         }

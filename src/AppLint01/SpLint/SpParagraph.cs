@@ -87,11 +87,11 @@ namespace AppLint01.SpLint
                 if (para.Range.Text.IndexOf("【", 0, para.Range.Text.Length, StringComparison.Ordinal) == -1)
                 {
                     int idx = 0;
-                    char[] ctl00 = { '\r', '\b' };
+                    char[] 末尾制御文字 = { '\r', '\b' };
 
                     項目 = "";
                     項目領域 = null;
-                    記載 = para.Range.Text.TrimEnd(ctl00);
+                    記載 = para.Range.Text.TrimEnd(末尾制御文字);
                     記載領域 = SetText2Rng(para.Range, idx, 記載);
                     if (記載領域 == null)
                     {
@@ -123,8 +123,8 @@ namespace AppLint01.SpLint
 
                             if (項目 == "【書類名】")
                             {
-                                char[] ctl01 = { ' ', '　', '\t', '\r', '\b' };
-                                書類名 = 記載.Trim(ctl01);
+                                char[] 空白文字 = { ' ', '　', '\t', '\r', '\b' };
+                                書類名 = 記載.Trim(空白文字);
                                 段落番号 = "";
                                 数化表名 = "";
                                 項目名 = 項目;
@@ -158,11 +158,11 @@ namespace AppLint01.SpLint
                     else
                     {
                         int idx = 0;
-                        char[] ctl00 = { '\r', '\b' };
+                        char[] 末尾制御文字 = { '\r', '\b' };
 
                         項目 = "";
                         項目領域 = null;
-                        記載 = para.Range.Text.TrimEnd(ctl00);
+                        記載 = para.Range.Text.TrimEnd(末尾制御文字);
                         記載領域 = SetText2Rng(para.Range, idx, 記載);
                         if (記載領域 == null)
                         {
@@ -1469,10 +1469,10 @@ namespace AppLint01.SpLint
                         var kansuji = new Kansuji(node.Next.Value.全角表層形.Substring(0, 1));
                         if (kansuji.漢数字判定())
                         {
-                            string strWk = node.Next.Value.全角表層形.Substring(0, 1);
+                            string str漢数字 = node.Next.Value.全角表層形.Substring(0, 1);
                             node.Value.表層形 += node.Next.Value.表層形.Substring(0, 1);
                             node.Value.全角表層形 += node.Next.Value.全角表層形.Substring(0, 1);
-                            node.Value.番号句リスト.Add(strWk);          // 実際の値を保持する
+                            node.Value.番号句リスト.Add(str漢数字);          // 実際の値を保持する
                             node.Value.品詞Lint設定("番号句");
 
                             node.Next.Value.表層形 = node.Next.Value.表層形.Substring(1);
@@ -2130,9 +2130,9 @@ namespace AppLint01.SpLint
             {
                 if (node.Value.isPartOfSpeech("名詞") && node.Previous.Value.番号句リスト.Count > 0)
                 {
-                    String orgChunk = node.Value.全角表層形;
+                    String str要素本体 = node.Value.全角表層形;
                     前ノード追加(node);
-                    String strWk = node.Value.助詞;
+                    String str助詞 = node.Value.助詞;
 
                     if (node.Value.非要素判定())
                     {
@@ -2142,7 +2142,7 @@ namespace AppLint01.SpLint
                     {
                         node.Value.品詞Lint設定("要素", "単独", null);
                     }
-                    LinkedListNode<SpChunk> node_w2 = node;
+                    LinkedListNode<SpChunk> node要素 = node;
 
                     node = node.Previous;
 
@@ -2169,12 +2169,12 @@ namespace AppLint01.SpLint
                             continue;
                         }
 
-                        node.Value.助詞 = strWk;
+                        node.Value.助詞 = str助詞;
 
-                        node.Value.要素本体 = orgChunk;
+                        node.Value.要素本体 = str要素本体;
                         node.Value.chunk深層形リスト.Clear();
 
-                        if (node_w2.Value.非要素判定())
+                        if (node要素.Value.非要素判定())
                         {
                             node.Value.品詞Lint設定("", null, null);
                         }
@@ -2185,7 +2185,7 @@ namespace AppLint01.SpLint
 
                         foreach (String str in node.Value.番号句リスト)
                         {
-                            SpChunk c = new SpChunk(node.Value.前番号句 + "第" + str + strWk + orgChunk, node_w2.Value);
+                            SpChunk c = new SpChunk(node.Value.前番号句 + "第" + str + str助詞 + str要素本体, node要素.Value);
                             node.Value.chunk深層形リスト.Add(c);     
                         }
                         node = node.Previous;  
